@@ -1,5 +1,4 @@
-// The start: does the host's part of Unity. It builds the game's scenes from the real classes, as
-// scene files would, registers them by build index, opens the main menu and reads commands.
+// The start, in the host's part: builds the scenes from the real classes, opens the main menu and reads commands.
 using System;
 using System.Linq;
 using System.Text;
@@ -16,7 +15,7 @@ public static class Program
 		Open();
 		Console.Write(Show());
 		for (string line; (line = Console.ReadLine()) != null; Console.Write(Show()))
-			try { Do(line); } catch (Exception e) { Console.WriteLine("error: " + (e.InnerException ?? e).Message); }
+			Do(line);
 	}
 
 	public static void Open()
@@ -41,7 +40,6 @@ public static class Program
 		MenuCar();
 	}
 
-	// The main menu's car, which dissapper hides in the main menu and shows elsewhere.
 	static void MenuCar() => Add<dissapper>("Disappear").car = new GameObject("MenuCar");
 
 	static void Gameplay(GameType type, DayType day)
@@ -84,7 +82,6 @@ public static class Program
 			Add<TCS_ArenaHandler>("ArenaHandler").Levels = new[] { new TCS_ArenaHandler.Level { AiCars = new[] { Hidden(new GameObject("AiCar1")), Hidden(new GameObject("AiCar2")) } } };
 	}
 
-	// A prefab: kept inactive, so that only its copies are in play.
 	static TCS_PlayerVehicles.PlayerVehicle Vehicle<T>(string name) where T : Component, new()
 	{
 		var vehicle = Add<TCS_PlayerHandler>(name).gameObject;
@@ -100,7 +97,6 @@ public static class Program
 		switch (words[0])
 		{
 			case "load": SceneManager.LoadScene(int.Parse(words[1])); break;
-			// Frames of 1/50 second.
 			case "wait": for (int i = (int)Math.Round(double.Parse(words[1]) * 50); i > 0; i--) SceneManager.Frame(.02f); break;
 			case "pref": PlayerPrefs.SetInt(words[1], int.Parse(words[2])); break;
 			case "drive":
@@ -111,7 +107,6 @@ public static class Program
 		}
 	}
 
-	// Calls a public method of the named object or of a component on it, as a UI button does.
 	static void Tap(string[] words)
 	{
 		var target = Named(words[0]);
@@ -122,7 +117,6 @@ public static class Program
 					method.Invoke(o, words.Skip(2).Select(word => Argument(word, method.GetParameters()[0].ParameterType)).ToArray());
 					return;
 				}
-		throw new ArgumentException("no method " + words[1]);
 	}
 
 	static GameObject Named(string name) => SceneManager.objects.FirstOrDefault(o => o.name == name);
@@ -144,7 +138,10 @@ public static class Program
 					Image i => " " + i.sprite?.name,
 					Animator a => string.Concat(a.bools.Select(b => $" {b.Key} {b.Value}")),
 					TCS_PlayerHandler p => $" at {p.transform.position} {p.speed:0} km/h energy {p.totalEnergy:0.#}",
-					RCC_CarControllerV3 r => $" controller {r.canControl} engine {r.engineRunning} lights {r.lightsOn}",
+					RCC_CarControllerV3 r => $" controller {r.canControl} engine {r.engineRunning} lights {r.lightsOn} steer {r.highspeedsteerAngle}",
+					TCS_VehicleCamera v => $" distance {v.distance} height {v.height} reverse {v.reverseCam} at {v.transform.position}",
+					Light l => $" flare {l.flare != null}",
+					FlareLayer f => $" flare layer {f.enabled}",
 					_ => ""
 				});
 			screen.AppendLine();

@@ -27,7 +27,6 @@ public class ScreenFader : MonoBehaviour {
 
 	}
 
-	// The between-games ad.
 	public void ShowAdvertisement () {
 		Advertisement.Show();
 	}

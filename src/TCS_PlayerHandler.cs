@@ -32,7 +32,6 @@ public class TCS_PlayerHandler : MonoBehaviour {
 		}
 
 		totalEnergy -= energyConsumption * Time.deltaTime;
-		// GameOver clears gameStarted, so this ends the game once.
 		if(totalEnergy <= 0f){
 			totalEnergy = 0f;
 			TCS_GameplayHandler.Instance.GameOver(TCS_GameplayHandler.GameOverState.OutOfBattery);

@@ -91,6 +91,8 @@ public class VideoAdHandler : MonoBehaviour
 
 	private void OnVideoCompleted()
 	{
+		if (callBack != null)
+			callBack.Invoke();
 	}
 
 	private void OnVideoFailed()

@@ -1,5 +1,4 @@
-// Stand-ins for the ad and analytics services, plain and offline: Heyzap's rewarded video, Unity Ads
-// and Google Analytics. A test may set how the viewer ends a video; nothing is paid or sent.
+// Stand-ins for Heyzap's rewarded video, Unity Ads and Google Analytics: offline, nothing is paid or sent.
 using System;
 using UnityEngine;
 
@@ -16,7 +15,7 @@ namespace Heyzap
 		public static void Show()
 		{
 			loaded = false;
-			listener(closedEarly ? "incentivized_result_incomplete" : "incentivized_result_complete", "default");
+			listener?.Invoke(closedEarly ? "incentivized_result_incomplete" : "incentivized_result_complete", "default");
 		}
 		public static void Fetch() => loaded = true;
 	}

@@ -1,11 +1,11 @@
-// Stand-in for the Unity engine: only the members that the game's scripts call, with the engine
-// behaviour that they rely on. SceneManager also holds the scene's objects and runs the frames.
+// Stand-in for the Unity engine: the members that the scripts call, with the behaviour they rely on.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine.SceneManagement;
+using Quaternion = System.Numerics.Quaternion;
 
 namespace UnityEngine
 {
@@ -28,7 +28,6 @@ namespace UnityEngine
 			{
 				var k = (Component)c.MemberwiseClone();
 				k.gameObject = copy;
-				if (k is MonoBehaviour m) m.routines = new List<MonoBehaviour.Routine>();
 				copy.components.Add(k);
 			}
 			copy.Enable(true);
@@ -50,7 +49,7 @@ namespace UnityEngine
 		{
 			var c = new T { gameObject = this };
 			components.Add(c);
-			if (activeSelf && !SceneManager.loading) (c as Behaviour)?.Enable(true);
+			if (activeSelf && !SceneManager.loading) (c as MonoBehaviour)?.Enable(true);
 			return c;
 		}
 		public void SetActive(bool value)
@@ -58,7 +57,7 @@ namespace UnityEngine
 			if (activeSelf != value && !SceneManager.loading) Enable(value);
 			activeSelf = value;
 		}
-		internal void Enable(bool value) { foreach (var b in GetComponents<Behaviour>()) b.Enable(value); }
+		internal void Enable(bool value) { foreach (var b in GetComponents<MonoBehaviour>()) b.Enable(value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { foreach (var c in components.ToArray()) c.Call(methodName); }
 	}
 
@@ -72,21 +71,17 @@ namespace UnityEngine
 			.FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length)?.Invoke(this, args);
 	}
 
-	public class Behaviour : Component
+	public class MonoBehaviour : Component
 	{
 		public bool enabled = true;
 		bool awoken;
 		internal void Enable(bool value)
 		{
-			if (value && !awoken) { awoken = true; Call("Awake"); }
+			if (value && !awoken) { awoken = true; routines = new List<Routine>(); Call("Awake"); }
 			if (enabled && awoken) Call(value ? "OnEnable" : "OnDisable");
 		}
-	}
-
-	public class MonoBehaviour : Behaviour
-	{
 		internal class Routine { public string name; public IEnumerator steps; public float wait; }
-		internal List<Routine> routines = new List<Routine>();
+		internal List<Routine> routines;
 		internal bool started;
 		public void StartCoroutine(string methodName, object value = null)
 		{
@@ -117,7 +112,7 @@ namespace UnityEngine
 	public class Transform : Component
 	{
 		public Vector3 position;
-		public Quaternion rotation = Quaternion.identity;
+		public Quaternion rotation = Quaternion.Identity;
 		public Vector3 forward => rotation * new Vector3(0f, 0f, 1f);
 	}
 
@@ -130,15 +125,9 @@ namespace UnityEngine
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
-	}
-
-	public struct Quaternion
-	{
-		public System.Numerics.Quaternion value;
-		public static Quaternion identity => new Quaternion { value = System.Numerics.Quaternion.Identity };
 		public static Vector3 operator *(Quaternion q, Vector3 v)
 		{
-			var r = System.Numerics.Vector3.Transform(new System.Numerics.Vector3(v.x, v.y, v.z), q.value);
+			var r = System.Numerics.Vector3.Transform(new System.Numerics.Vector3(v.x, v.y, v.z), q);
 			return new Vector3(r.X, r.Y, r.Z);
 		}
 	}
@@ -167,10 +156,10 @@ namespace UnityEngine
 
 	public class Flare : Object { }
 	public class Sprite : Object { }
-	public class Light : Behaviour { public Flare flare; }
-	public class Camera : Behaviour { }
-	public class FlareLayer : Behaviour { }
-	public class Animator : Behaviour
+	public class Light : MonoBehaviour { public Flare flare; }
+	public class Camera : MonoBehaviour { }
+	public class FlareLayer : MonoBehaviour { }
+	public class Animator : MonoBehaviour
 	{
 		public SortedDictionary<string, bool> bools = new SortedDictionary<string, bool>();
 		public void SetBool(string name, bool value) => bools[name] = value;
@@ -179,9 +168,9 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-	public class Slider : Behaviour { public float value; }
-	public class Text : Behaviour { public string text = ""; }
-	public class Image : Behaviour { public Sprite sprite; }
+	public class Slider : MonoBehaviour { public float value; }
+	public class Text : MonoBehaviour { public string text = ""; }
+	public class Image : MonoBehaviour { public Sprite sprite; }
 }
 
 namespace UnityEngine.SceneManagement
