@@ -123,7 +123,7 @@ public class TCS_GameplayHandler : MonoBehaviour
 			TCS_TrafficPooling.Instance.playerVehicle = obj.transform;
 			TCS_CoinsPooling.Instance.playerVehicle = obj.transform;
 
-			obj.GetComponent< Rigidbody >().AddRelativeForce(obj.transform.forward * 100f , ForceMode.Acceleration);
+			obj.GetComponent< Rigidbody >().AddRelativeForce(Vector3.forward * 100f , ForceMode.Acceleration);
 			obj.GetComponent< RCC_CarControllerV3 >().highspeedsteerAngle = 15f;
 				
 			vehicleCamera.SetPlayerCar(obj.gameObject);
