@@ -60,8 +60,6 @@ public class VideoAdHandler : MonoBehaviour
 
 	public void ShowAdvertisement()
 	{
-		ShowOptions options = new ShowOptions();
-		options.resultCallback = OnVideoCompleted;
 		if (HZIncentivizedAd.IsAvailable())
 		{
 			HZIncentivizedAd.Show();
