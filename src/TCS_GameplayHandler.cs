@@ -96,7 +96,7 @@ public class TCS_GameplayHandler : MonoBehaviour
 	void SpawnPlayer (int carIndex) {
 		
 		// SPAWN THE CAR.
-		var obj = (GameObject)Instantiate (TCS_PlayerVehicles.Instance.vehicles [carIndex].vehicle.gameObject, spawnPoint.position, spawnPoint.rotation);
+		var obj = Instantiate (TCS_PlayerVehicles.Instance.vehicles [carIndex].vehicle.gameObject, spawnPoint.position, spawnPoint.rotation);
 		obj.SendMessage("EnableController", SendMessageOptions.DontRequireReceiver);
 
 		if(_dayType == DayType.night)

@@ -19,12 +19,12 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) => !Dead(o);
 		public static T[] FindObjectsOfType<T>() => SceneManager.objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<T>().ToArray();
 		public static T FindObjectOfType<T>() => FindObjectsOfType<T>().FirstOrDefault();
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
 		{
 			var copy = new GameObject(original.name + "(Clone)");
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			foreach (var c in ((GameObject)original).components.Skip(1))
+			foreach (var c in original.components.Skip(1))
 			{
 				var k = (Component)c.MemberwiseClone();
 				k.gameObject = copy;
